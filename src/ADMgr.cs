@@ -29,7 +29,7 @@ public class ADMgr : SingletonComponent<ADMgr>
 
     public void TriggerADLoadOk(EADSDKType type, string msg)
     {
-        OnADLoadOk.Invoke(type, msg);
+        OnADLoadOk?.Invoke(type, msg);
     }
 
     public void TriggerADLoadFail(EADSDKType type, string msg)
@@ -44,7 +44,7 @@ public class ADMgr : SingletonComponent<ADMgr>
 
     public void TriggerADClose(EADSDKType type, string msg)
     {
-        OnADClose.Invoke(type, msg);
+        OnADClose?.Invoke(type, msg);
     }
 
     public void TriggerADComplete(EADSDKType type, string msg)
