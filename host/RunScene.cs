@@ -64,7 +64,7 @@ static class RunScene
         Obj("Presensor", roof, 0, 0.4f).Box(4, 0.4f).With<OnRoofPresensorControl>();
         GameObject scenery(string name) => Prefab(name).Sprite().Box(5, 2).With<MovingObject>().With<OutOfBoundsDestory>();
         GameObject jk = Prefab("JK").Sprite().Box(0.5f, 1).With<Animator>().With<MovingObject>(m => m.Speed = 1.4f).With<OutOfBoundsDestory>();
-        GameObject pantsu = Prefab("PantsuEffect").With<Animator>().Sound("pantsu").With<PantsuControl>(p => p.PantsuType = new[] { new Sprite(), new Sprite(), new Sprite() });
+        GameObject pantsu = Prefab("PantsuEffect").With<Animator>().Sound("scoreJk", 0.2f).With<PantsuControl>(p => p.PantsuType = new[] { new Sprite(), new Sprite(), new Sprite() });
         Obj("Pantsu", pantsu).Sprite();
         jk.With<JKFlyControl>(j => { j.walking = true; j.PantsuAnimationControl = pantsu; j.PantsuAnimationAnchor = Obj("Anchor", jk, 0, 0.8f); });
 

@@ -80,8 +80,9 @@ static class TitleScene
             GameObject b = Obj(SkinButtons[i], costume, -6.8f + 0.85f * i, -1).With<Animator>().With<ClickToJump>().Sound("skinLand", 0.3f);
             Obj("Skin", b, 0, 0.2f).With<Image>().Body().Box(0.7f, 0.8f, false).With<SkinDropDelay>().Sound("skinDrop", 0.3f);
             Obj("Plane", b, 0, -0.6f).Box(0.8f, 0.2f, false);
-            GameObject priceTag = Button(b, "PriceTag", 0, -0.9f, () => shop.BuyAndSetSkinUnlock(skin));
+            GameObject priceTag = Button(b, "Price" + SkinButtons[i], 0, -0.9f, () => shop.BuyAndSetSkinUnlock(skin));
             Label(priceTag, "Price");
+            priceTag.Off();
             b.With<Button>(button => { button.onClick.AddListener(() => shop.SetSelectSkin(skin)); button.onClick.AddListener(b.Get<ClickToJump>().ClickJump); });
             typeof(SetSkinSelect).GetField("btn" + SkinButtons[i].Replace("Original", "Orignal")).SetValue(shop, b.Get<Button>());
         }
@@ -110,9 +111,9 @@ static class TitleScene
         Obj("Backdrop", null, 0, 0).With<Scroller>(s => s.scrollSpeed = 0.5f);
         GameObject fishCanBig = Obj("FishCanBig", null, -5, 3).Body().Box(0.8f, 0.8f, false).Sprite().Off();
         GameObject wallCat = Obj("WallCat", null, -3, 2.5f).Tag("Player").Sprite().Body().Box(0.8f, 0.8f, false).With<Animator>()
-            .With<TitleWallCatControl>().With<TestOneFingerDrag>(d => { d.method = TestOneFingerDrag.DragMethod.SmoothDamp; d.isTitleCat = true; d.speedDelta = 0.1f; d.maxSpeed = 30; d.enabled = false; });
+            .With<TitleWallCatControl>().With<TestOneFingerDrag>(d => { d.method = TestOneFingerDrag.DragMethod.SmoothDamp; d.isTitleCat = true; d.speedDelta = 0.2f; d.maxSpeed = 10; d.decelerate = 3; d.enabled = false; });
         Obj("FishCan", null, -5, 2).Sprite().Box(0.6f, 0.6f).With<TitleFishCanControl>(f => { f.FishCanBig = fishCanBig; f.TitleWallCat = wallCat; });
-        Obj("RecycleBin", null, 5, 2.5f).Sprite().Box(1, 1).With<Animator>().Sound("bounce").With<TitleRecycleCatControl>(r => r.CatExplosive = Clip("catExplosive"));
+        Obj("RecycleBin", null, 3, 2.5f).Sprite().Box(1, 1).With<Animator>().Sound("bounce").With<TitleRecycleCatControl>(r => r.CatExplosive = Clip("catExplosive"));
         Obj("DogeHole", null, 2, -3.5f).Box(1, 1).With<Animator>().With<TitleDogeHoleControl>();
         Obj("DogeLay", null, 4, -3.5f).Box(1, 1).With<Animator>().With<TitleDogeLayControl>();
         Obj("TitleRunner", null, -7, -3.5f).Sprite().With<MovingObject>(m => m.Direction = Vector3.right).With<TitlePlayerControl>();
@@ -122,7 +123,7 @@ static class TitleScene
         Obj("TitleBird", null, 6, 3).Sprite().Body().Box(0.6f, 0.6f).With<Animator>()
             .With<HitDownByMouse>(h => { h.HitAudioClips = Clips("hit1", "hit2", "hit3"); h.HitEffect = hitEffect; });
         Obj("Fish", null, -6, 0).Sprite().Body().Box(0.6f, 0.6f, false)
-            .With<OneFingerDragUI>(d => { d.method = OneFingerDragUI.DragMethod.Force; d.UICamera = cam.Get<Camera>(); d.speedDelta = 0.02f; });
+            .With<OneFingerDragUI>(d => { d.method = OneFingerDragUI.DragMethod.Force; d.UICamera = cam.Get<Camera>(); });
     }
 
     /// <summary>A menu canvas with MenuChange and its fade clips; fading out ends in SetDisableTheMenu.</summary>

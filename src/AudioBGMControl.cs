@@ -89,6 +89,8 @@ public class AudioBGMControl : MonoBehaviour
 
     private static IEnumerator FadeOut(float speed)
     {
+        // Keeps Update from restoring the music volume, so the fade out holds.
+        FaddingIn = true;
         float audioVolume = audioSource.volume;
         while (audioSource.volume >= speed)
         {

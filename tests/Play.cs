@@ -23,10 +23,11 @@ public abstract class Play : IDisposable
         Restart();
     }
 
-    /// <summary>A second start of the program on the same data folder.</summary>
-    protected void Restart()
+    /// <summary>A second start of the program on the same data folder; setup runs before it starts.</summary>
+    protected void Restart(Action setup = null)
     {
         ResetStatics();
+        setup?.Invoke();
         Engine.Log = Log.Add;
         Game.Start(Data);
     }

@@ -36,7 +36,7 @@ namespace UnityEngine
         /// <summary>Clears the world and sets the data folder, as a fresh start of the program.</summary>
         public static void Reset(string dataPath)
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray()) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); destroyQueue.Clear(); routines.Clear(); asyncOps.Clear(); Sounds.Clear(); wanted.Clear();
             Input.held.Clear(); Input.before.Clear(); Physics2D.contacts.Clear(); PlayerPrefs.values = null;
             pendingLoad = null; SceneName = null; QuitRequested = false; frame = 0; time = 0; Time.deltaTime = 0;
