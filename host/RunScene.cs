@@ -47,7 +47,7 @@ static class RunScene
             .With<CreateDust>(c => { c.isPlayer = true; c.ListDust = new List<GameObject> { dust }; });
 
         Obj("TheGround", null, 0, -3.5f).Box(30, 1, false);
-        Obj("DeathZone", null, 0, -5.5f).Box(30, 1).Sound("fall").With<DeadSfxControl>();
+        Obj("DeathZone", null, 0, -3.9f).Box(30, 0.4f).Sound("fall").With<DeadSfxControl>();
 
         // The level: grounds, scenery and houses with what the runner meets.
         GameObject station = Prefab("Station").Sprite().Box(6, 3).With<StationControl>();
@@ -177,8 +177,8 @@ static class RunScene
         GameObject cart = House("HouseCart");
         GameObject holder = Obj("CartHolder", cart, 0, -0.3f).Anim(("CartHit", 0.5f, null));
         GameObject body = Obj("Cart", holder).Sprite().Body().Box(1.2f, 0.6f).Sound("cartCrash")
-            .With<ColliderTriggerForceCartTest>(c => { c.EnableOnlyWhenOnRush = true; c.HitActionDirection = new Vector2(4, 5); c.HitActionRotating = 20; c.EnableGravity = true; c.RecycleDelayTime = 3; });
-        Obj("montaro_Box", body, -0.01f, 0.08f).Body().Box(1, 0.4f).With<ColliderTriggerForceCartTest>(c => { c.isBox = true; c.isCart = false; c.RecycleDelayTime = 3; });
+            .With<ColliderTriggerForceCartTest>(c => { c.EnableOnlyWhenOnRush = true; c.HitActionDirection = new Vector2(4, 5); c.HitActionRotating = 20; c.EnableGravity = true; c.RecycleDelayTime = 1; });
+        Obj("montaro_Box", body, -0.01f, 0.08f).Body().Box(1, 0.4f).With<ColliderTriggerForceCartTest>(c => { c.isBox = true; c.isCart = false; c.RecycleDelayTime = 1; });
         Obj("montaro_Cart(Platform1)", body, -0.4f, 0.35f).Box(0.4f, 0.1f, false);
         Obj("montaro_Cart(Platform2)", body, 0.4f, 0.35f).Box(0.4f, 0.1f, false);
         Obj("Dust1", body, 0, -0.3f);
@@ -197,8 +197,8 @@ static class RunScene
     static GameObject[] ToshiHouses()
     {
         GameObject hazard = House("ToshiHazard");
-        Obj("Cactus", hazard, 0, -0.3f).Sprite().Box(0.4f, 0.6f).Sound("ouch").With<KillPlayerOnHit>();
-        Animal(hazard, "Crow", 1.5f, -0.2f, l => l.IsCrow = true).With<KillPlayerOnHit>();
+        Obj("Cactus", hazard, 0, -0.3f).Sprite().Box(0.4f, 0.6f).Sound("ouch").With<KillPlayerOnHit>(k => k.OnRushAlsoTrigger = k.OnRollingAlsoTrigger = false);
+        Animal(hazard, "Crow", 1.5f, 0.9f, l => l.IsCrow = true).With<KillPlayerOnHit>();
         GameObject manhole = House("ToshiManhole");
         Obj("Manhole", manhole, 0, -0.4f).Box(0.6f, 0.3f).With<KillsPlayerOnTouch>();
         BirdGroup(manhole, false);

@@ -46,6 +46,35 @@ public abstract class Play : IDisposable
         }
     }
 
+    /// <summary>From the title into a run, as a player starts one.</summary>
+    protected static GameObject StartRun()
+    {
+        Do("press MainAction", "wait 1", "click StartButton", "wait 1");
+        Assert.Equal("Montaro", Engine.SceneName);
+        return Find("Montaro");
+    }
+
+    /// <summary>A copy of a house from the run's own spawner pools, placed at x on the houses' line.</summary>
+    protected static GameObject House(string name, float x)
+    {
+        SpawnerManager spawners = Find<SpawnerManager>("SpawnerManager");
+        GameObject prefab = new[] { spawners.InakaHouseSpawner, spawners.ToshiHouseSpawner }
+            .SelectMany(s => s.GetComponent<MoreMountains.Tools.MultipleObjectPooler>().Pool).First(p => p.GameObjectToPool.name == name).GameObjectToPool;
+        GameObject house = UnityEngine.Object.Instantiate(prefab);
+        house.transform.position = new Vector3(x, -2.5f);
+        return house;
+    }
+
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    protected static void Until(Func<bool> condition, float seconds = 5)
+    {
+        for (float t = 0; !condition(); t += Engine.StepSeconds)
+        {
+            Assert.True(t < seconds, "timed out");
+            Engine.Step();
+        }
+    }
+
     protected static void Do(params string[] commands)
     {
         foreach (string c in commands) Assert.Null(Game.Do(c));

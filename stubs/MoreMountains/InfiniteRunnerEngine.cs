@@ -139,7 +139,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         protected void ResetPosition()
         {
             Rigidbody2D body = GetComponent<Rigidbody2D>();
-            if (_grounded) body.velocity = new Vector2(body.velocity.x * Mathf.Max(0, 1 - 3 * Time.deltaTime), body.velocity.y);
+            if (_grounded) body.velocity = new Vector2(body.velocity.x * Mathf.Max(0, 1 - 2 * Time.deltaTime), body.velocity.y);
             Vector3 p = transform.position;
             float step = ResetSpeed * Time.deltaTime;
             p.x = Mathf.Abs(_initialPosition.x - p.x) <= step ? _initialPosition.x : p.x + (_initialPosition.x > p.x ? step : -step);
