@@ -107,6 +107,7 @@ public class MontaroManager : MonoBehaviour
         TriggerChickenGroup = false;
         TriggerBird1Group = false;
         TriggerBird2Group = false;
+        GameOver = false;
 
         LastCreatedGroundTag = "Eki";
 
@@ -137,6 +138,13 @@ public class MontaroManager : MonoBehaviour
         if (MontarLive < 1)   //若已經死亡則 關閉生成器
         {
             StopSpawner();
+        }
+
+        RefreshScoreUI();
+        if ((GameOver || MMgameManager.Status == GameManager.GameStatus.GameOver) && !GameOverPlane.activeSelf)
+        {
+            SaveObject.Distance = MMgameManager.Points;
+            GameOverPlane.SetActive(true);
         }
     }
 
