@@ -53,15 +53,15 @@ static class RunScene
         GameObject station = Prefab("Station").Sprite().Box(6, 3).With<StationControl>();
         GameObject eki = Ground("EkiGround", "Eki"), michi = Ground("MichiGround", "Michi");
         GameObject urbanwall = Obj("Urbanwall", michi, 0, 2).Sprite();
-        GameObject hole = Prefab("HolePiece").Box(0.2f, 2, true, -0.9f).Box(0.2f, 2, true, 0.9f).With<HoleControl>();
+        GameObject hole = Prefab("HolePiece").Box(0.2f, 6, true, -0.9f).Box(0.2f, 6, true, 0.9f).With<HoleControl>();
         Obj("FakeGroundLeft", hole, -0.7f, 0).Box(0.6f, 1, false);
         Obj("FakeGroundRight", hole, 0.7f, 0).Box(0.6f, 1, false);
         Obj("Hole1", michi, -1.5f, 0); Obj("Hole2", michi, 1.5f, 0);
         eki.With<GroundControl>(g => { g.Station = station; g.StationPosition = eki.transform.Find("StationPosition").gameObject; });
         michi.With<GroundControl>(g => { g.Station = station; g.StationPosition = michi.transform.Find("StationPosition").gameObject; g.MichiGround = true; g.Urbanwall = urbanwall; })
              .With<CreateHole>(c => { c.FakeGroundForHole = hole; c.CreateOddsPercentage = 30; });
-        GameObject roof = Prefab("StationRoof").Sprite().Box(4, 0.3f, false).With<PlatformEffector2D>().With<OnRoofControl>().With<MovingObject>().With<OutOfBoundsDestory>();
-        Obj("Presensor", roof, 0, 0.4f).Box(4, 0.4f).With<OnRoofPresensorControl>();
+        GameObject roof = Prefab("StationRoof").Sprite().Box(6, 0.3f, false).With<PlatformEffector2D>().With<OnRoofControl>().With<MovingObject>().With<OutOfBoundsDestory>();
+        Obj("Presensor", roof, 2.6f, 0.4f).Box(0.8f, 0.4f).With<OnRoofPresensorControl>();
         GameObject scenery(string name) => Prefab(name).Sprite().Box(5, 2).With<MovingObject>().With<OutOfBoundsDestory>();
         GameObject jk = Prefab("JK").Sprite().Box(0.5f, 1).With<Animator>().With<MovingObject>(m => m.Speed = 1.4f).With<OutOfBoundsDestory>();
         GameObject pantsu = Prefab("PantsuEffect").With<Animator>().Sound("scoreJk", 0.2f).With<PantsuControl>(p => p.PantsuType = new[] { new Sprite(), new Sprite(), new Sprite() });
@@ -154,7 +154,7 @@ static class RunScene
 
     static GameObject BirdGroup(GameObject house, bool first)
     {
-        GameObject single = Prefab("SingleBird");
+        GameObject single = Prefab("SingleBird").With<MovingObject>();
         Animal(single, "Bird", 0, 0, l => { l.IsBird1 = first; l.IsBird2 = !first; }).With<MovingObject>(m => { m.Direction = new Vector3(-1, 1); m.Speed = 0; })
             .With<LittleBirdControl>(b => b.Single = true);
         GameObject group = Obj("BirdGroup" + (first ? 1 : 2), house, 0, 1.3f).With<BirdsGroupControl>(g => { g.isBird1 = first; g.SingleBirdObj = single; });
@@ -172,8 +172,10 @@ static class RunScene
         Obj("Obstacle", obstacle, 0, -0.2f).Sprite().Body().Box(0.4f, 0.5f)
             .With<ColliderTriggerForceDestoryTest>(o => { o.HitActionDirection = new Vector2(4, 4); o.HitActionRotating = 10; o.EnableGravity = true; o.audioClips = Clips("crash"); });
         GameObject bouncer = House("HouseBouncer");
-        Obj("Bouncer", bouncer, 0, -0.4f).Sprite().Box(0.6f, 0.3f).With<Animator>().Sound("boing").With<ColliderTriggerJumpTest>(j => j.EnableShake = true);
-        Animal(bouncer, "Chicken", 1.5f, -0.2f, l => l.IsChicken = true);
+        Obj("Bouncer", bouncer, 0, -0.4f).Tag("Banana").Sprite().Box(0.6f, 0.3f).With<Animator>().Sound("boing").With<ColliderTriggerJumpTest>(j => j.EnableShake = true);
+        GameObject chicken = House("HouseChicken");
+        Animal(chicken, "Chicken", 0, -0.2f, l => l.IsChicken = true);
+        Animal(chicken, "Crow", 0, 0.9f, l => l.IsCrow = true).With<KillPlayerOnHit>();
         GameObject cart = House("HouseCart");
         GameObject holder = Obj("CartHolder", cart, 0, -0.3f).Anim(("CartHit", 0.5f, null));
         GameObject body = Obj("Cart", holder).Sprite().Body().Box(1.2f, 0.6f).Sound("cartCrash")
@@ -191,14 +193,13 @@ static class RunScene
         Obj("Hat", birds, 1.5f, 0.2f).Sprite().With<MovingObject>().With<CreatedByAnchorControl>(c => c.createdByGameObject = lightCat).With<HatOfLightCatControl>();
         GameObject rush = House("HouseRush");
         Obj("RushItem", rush, 0, -0.2f).Sprite().Box(0.4f, 0.4f).With<ColliderTriggerDestoryTest>();
-        return new[] { coins, obstacle, bouncer, cart, birds, rush };
+        return new[] { coins, obstacle, bouncer, chicken, cart, birds, rush };
     }
 
     static GameObject[] ToshiHouses()
     {
         GameObject hazard = House("ToshiHazard");
         Obj("Cactus", hazard, 0, -0.3f).Sprite().Box(0.4f, 0.6f).Sound("ouch").With<KillPlayerOnHit>(k => k.OnRushAlsoTrigger = k.OnRollingAlsoTrigger = false);
-        Animal(hazard, "Crow", 1.5f, 0.9f, l => l.IsCrow = true).With<KillPlayerOnHit>();
         GameObject manhole = House("ToshiManhole");
         Obj("Manhole", manhole, 0, -0.4f).Box(0.6f, 0.3f).With<KillsPlayerOnTouch>();
         BirdGroup(manhole, false);

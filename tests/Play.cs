@@ -54,15 +54,15 @@ public abstract class Play : IDisposable
         return Find("Montaro");
     }
 
-    /// <summary>A copy of a house from the run's own spawner pools, placed at x on the houses' line.</summary>
-    protected static GameObject House(string name, float x)
+    /// <summary>A copy of a prefab from the run's own spawner pools, placed at x (and y) as a spawner would.</summary>
+    protected static GameObject House(string name, float x, float y = -2.5f)
     {
-        SpawnerManager spawners = Find<SpawnerManager>("SpawnerManager");
-        GameObject prefab = new[] { spawners.InakaHouseSpawner, spawners.ToshiHouseSpawner }
-            .SelectMany(s => s.GetComponent<MoreMountains.Tools.MultipleObjectPooler>().Pool).First(p => p.GameObjectToPool.name == name).GameObjectToPool;
-        GameObject house = UnityEngine.Object.Instantiate(prefab);
-        house.transform.position = new Vector3(x, -2.5f);
-        return house;
+        Transform spawners = Find("SpawnerManager").transform;
+        GameObject prefab = Enumerable.Range(0, spawners.childCount).SelectMany(i => spawners.GetChild(i).GetComponent<MoreMountains.Tools.MultipleObjectPooler>().Pool)
+            .First(p => p.GameObjectToPool.name == name).GameObjectToPool;
+        GameObject copy = UnityEngine.Object.Instantiate(prefab);
+        copy.transform.position = new Vector3(x, y);
+        return copy;
     }
 
     /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
