@@ -36,7 +36,7 @@ static class RunScene
         Obj("InputManager").With<InputManager>();
 
         // The runner.
-        GameObject dust = Prefab("Dust").Sprite().Anim(("Burst", 0.3f, null)).With<DustControl>();
+        GameObject dust = Prefab("Dust").Sprite().Anim(("Burst", 0.3f, null)).With<DustControl>().With<MovingObject>();
         GameObject runner = Obj("Montaro", null, -3.32f, -2.75f).Tag("Player").Body(2).Box(0.44f, 0.34f, false, 0, -0.08f)
             .With<RigidbodyInterface>().With<Animator>().With<SkinSelector>(SetSkins);
         GameObject sprite = Obj("Sprite", runner).Sprite().With<PixelSnap>();

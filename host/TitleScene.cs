@@ -18,9 +18,9 @@ static class TitleScene
         GameObject cam = Camera();
         GameObject audio = AudioManager("title1", "title2", "title3");
         SaveOptions save = audio.Get<SaveOptions>();
-        Obj("EventSystem").With<EventSystem>();
+        Obj("EventSystem").With<EventSystem>().With<DontDestory>();
         Obj("ADMgr").With<ADMgr>();
-        Obj("ADManager1").With<ADManager1>().With<DontDestory>();
+        Obj("ADManager1").With<ADManager1>();
         FadeAndLoad fade = FadePanel();
 
         GameObject title = Menu("TitleCanvas", true);
