@@ -111,8 +111,17 @@ public static class Game
             foreach (Text t in go.GetComponents<Text>())
                 s.Append($"  {go.name}: {t.text.Replace("\n", " ")}\n");
         GameManager game = UnityEngine.Object.FindObjectOfType<GameManager>();
-        if (game != null) s.Append($"  points {game.Points:0}, status {game.Status}\n");
-        s.Append($"  coins {MontaroManager.SaveObject.iDogeCoinCount}, lives {MontaroManager.MontarLive}\n");
+        if (Engine.SceneName == "Montaro" && game != null) s.Append($"  points {game.Points:0}, status {game.Status}, lives {MontaroManager.MontarLive}\n");
+        GameObject runner = GameObject.FindGameObjectWithTag("Player");
+        if (Engine.SceneName == "Montaro" && runner != null)
+        {
+            // What the screen would show in the runner's way: things with a collider up to eight units ahead.
+            var ahead = Engine.Live().Where(g => g.activeInHierarchy && g.GetComponent<BoxCollider2D>()?.size.x < 10 && g.transform.parent != runner.transform)
+                .Select(g => (name: g.name.Replace("(Clone)", ""), x: g.transform.position.x - runner.transform.position.x, y: g.transform.position.y))
+                .Where(t => t.x > 0 && t.x < 8 && t.y > -3.6f && t.y < -0.5f).OrderBy(t => t.x).Select(t => $"{t.name} {t.x:0.0}");
+            s.Append($"  runner at {runner.transform.position.x:0.00}, {runner.transform.position.y:0.00} in {runner.GetComponent<Animator>().runtimeAnimatorController?.name}; ahead: {string.Join(", ", ahead)}\n");
+        }
+        s.Append($"  coins {MontaroManager.SaveObject.iDogeCoinCount}\n");
         s.Append("  sounds: " + (Engine.Sounds.Count == 0 ? "none" : string.Join(", ", Engine.Sounds)));
         Engine.Sounds.Clear();
         return s.ToString();

@@ -193,7 +193,7 @@ static class RunScene
         Obj("Hat", birds, 1.5f, 0.2f).Sprite().With<MovingObject>().With<CreatedByAnchorControl>(c => c.createdByGameObject = lightCat).With<HatOfLightCatControl>();
         GameObject rush = House("HouseRush");
         Obj("RushItem", rush, 0, -0.2f).Sprite().Box(0.4f, 0.4f).With<ColliderTriggerDestoryTest>();
-        return new[] { coins, obstacle, bouncer, chicken, cart, birds, rush };
+        return new[] { coins, obstacle, bouncer, chicken, rush, cart, birds };
     }
 
     static GameObject[] ToshiHouses()
