@@ -36,7 +36,7 @@ public class AnimalTests : Play
         Until(() =>
         {
             float x = Find("ChickenGroup").transform.position.x;
-            if (x < 19) { left = Mathf.Max(-x, left); right = Mathf.Max(x, right); }
+            if (x < 19) { left = System.Math.Max(-x, left); right = System.Math.Max(x, right); }
             return !MontaroManager.TriggerChickenGroup;
         }, 6);
         Assert.True(left > 6 && right > 6);

@@ -441,7 +441,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0 }
+    public enum KeyCode { UpArrow, DownArrow, Mouse0 }
 
     public static class Input
     {
@@ -451,7 +451,7 @@ namespace UnityEngine
         public static bool GetButtonDown(string name) => held.Contains(name) && !before.Contains(name);
         public static bool GetButtonUp(string name) => !held.Contains(name) && before.Contains(name);
         public static bool GetKey(KeyCode key) => GetButton(key.ToString());
-        public static bool GetKeyDown(KeyCode key) => GetButtonDown(key.ToString());
+        internal static bool GetKeyDown(KeyCode key) => GetButtonDown(key.ToString());
         public static bool GetKeyUp(KeyCode key) => GetButtonUp(key.ToString());
     }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -47,7 +46,6 @@ namespace UnityEngine
             velocity = (velocity - temp * omega) * k;
             return current - change + (change + temp) * k;
         }
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion
@@ -72,7 +70,6 @@ namespace UnityEngine
         public static bool operator !=(Color p, Color q) => !(p == q);
         public override bool Equals(object o) => o is Color c && c == this;
         public override int GetHashCode() => (r, g, b, a).GetHashCode();
-        public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
     }
 
     public static class Mathf
@@ -83,8 +80,8 @@ namespace UnityEngine
         public static float Round(float f) => (float)System.Math.Round(f, System.MidpointRounding.ToEven);
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Sin(float f) => (float)System.Math.Sin(f);
-        public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
-        public static float Max(float a, float b) => a > b ? a : b;
+        internal static float Sqrt(float f) => (float)System.Math.Sqrt(f);
+        internal static float Max(float a, float b) => a > b ? a : b;
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
     }
 

@@ -88,7 +88,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static float gravity = -9.81f;
+        const float gravity = -9.81f;
         internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         internal static List<Collider2D> ActiveColliders() =>
