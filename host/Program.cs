@@ -50,7 +50,9 @@ public static class Game
                 case "hold": Engine.Hold(a[1], true); Engine.Run(Number(a[2])); Engine.Hold(a[1], false); Engine.Step(); return null;
                 case "click": return Click(Find(a[1]));
                 case "drag": return Drag(Find(a[1]), new Vector3(Number(a[2]), Number(a[3])));
-                case "slide": Find(a[1]).GetComponent<Slider>().value = Number(a[2]); Engine.Step(); return null;
+                case "slide":
+                    (Find(a[1]).GetComponent<Slider>() ?? throw new ArgumentException($"{a[1]} is not a slider.")).value = Number(a[2]);
+                    Engine.Step(); return null;
                 case "send":
                     object arg = a.Length < 4 ? null : int.TryParse(a[3], out int i) ? i : float.TryParse(a[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)a[3];
                     Find(a[1]).SendMessage(a[2], arg); Engine.Step(); return null;
@@ -62,6 +64,11 @@ public static class Game
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
             return e is ArgumentException ? e.Message : "Missing or wrong argument. " + Help;
+        }
+        catch (Exception e)
+        {
+            // A UI event's handler failed: reported as the engine reports one, and the game goes on.
+            return $"{e.GetType().Name}: {e.Message}";
         }
     }
 

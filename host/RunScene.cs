@@ -170,7 +170,8 @@ static class RunScene
         CoinGroup(coins, -0.6f, -0.2f);
         GameObject obstacle = House("HouseObstacle");
         Obj("Obstacle", obstacle, 0, -0.2f).Sprite().Body().Box(0.4f, 0.5f)
-            .With<ColliderTriggerForceDestoryTest>(o => { o.HitActionDirection = new Vector2(4, 4); o.HitActionRotating = 10; o.EnableGravity = true; o.audioClips = Clips("crash"); });
+            .With<ColliderTriggerForceDestoryTest>(o => { o.HitActionDirection = new Vector2(4, 4); o.HitActionRotating = 10; o.EnableGravity = true; o.audioClips = Clips("crash"); })
+            .With<MultiAudioSfxClip>(m => m.audioClips = Clips("crash"));
         GameObject bouncer = House("HouseBouncer");
         Obj("Bouncer", bouncer, 0, -0.4f).Tag("Banana").Sprite().Box(0.6f, 0.3f).With<Animator>().Sound("boing").With<ColliderTriggerJumpTest>(j => j.EnableShake = true);
         GameObject chicken = House("HouseChicken");

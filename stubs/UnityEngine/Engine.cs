@@ -71,7 +71,7 @@ namespace UnityEngine
             Input.before = Input.held;
             Input.held = new HashSet<string>(wanted);
             foreach (MonoBehaviour b in Behaviours())
-                if (!b.started && b.enabled) { b.started = true; Call(b, "Start"); }
+                if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
             Physics2D.Step(StepSeconds);
             PointerEvents();
             foreach (MonoBehaviour b in Behaviours())
