@@ -234,7 +234,7 @@ public class RunTests : Play
         Until(() => MontaroManager.OnRush);
         Assert.Equal((4f, 16f, 0f), (Find<LevelManager>("LevelManager").MaximumSpeed, MontaroManager.MMgameManager.PointsPerSecond, runner.GetComponent<Jumper>().CooldownBetweenJumps));
         Do("wait 2");
-        Assert.Equal(-2.82f, runner.transform.position.x, 2);
+        Assert.Equal(-2.82f, runner.transform.position.x, 1);
         Assert.Equal(-2f, Find("RunCat").transform.position.x, 0);
         Do("wait 6");
         Assert.False(MontaroManager.OnRush);

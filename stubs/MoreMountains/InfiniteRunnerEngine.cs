@@ -110,7 +110,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
     public class PlayableCharacter : MonoBehaviour
     {
-        public float ResetSpeed = 0.5f;
+        public float ResetSpeed = 2f;
         protected RigidbodyInterface _rigidbodyInterface;
         protected Vector3 _initialPosition;
         protected bool _grounded;
@@ -135,14 +135,13 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         protected void UpdateAnimator() => MMAnimator.UpdateAnimatorBoolIfExists(GetComponent<Animator>(), "Grounded", _grounded);
 
-        /// <summary>Slows a sideways push on the ground and eases the character back to its initial x.</summary>
+        /// <summary>Slows a sideways push on the ground and eases the character back to its initial x, faster the further off it is.</summary>
         protected void ResetPosition()
         {
             Rigidbody2D body = GetComponent<Rigidbody2D>();
             if (_grounded) body.velocity = new Vector2(body.velocity.x * Mathf.Max(0, 1 - 2 * Time.deltaTime), body.velocity.y);
             Vector3 p = transform.position;
-            float step = ResetSpeed * Time.deltaTime;
-            p.x = Mathf.Abs(_initialPosition.x - p.x) <= step ? _initialPosition.x : p.x + (_initialPosition.x > p.x ? step : -step);
+            p.x += (_initialPosition.x - p.x) * Mathf.Clamp(ResetSpeed * Time.deltaTime, 0, 1);
             transform.position = p;
         }
 
