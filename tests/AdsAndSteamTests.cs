@@ -30,6 +30,7 @@ public class AdsAndSteamTests : Play
         Assert.Equal(0, MontaroManager.SaveObject.iDogeCoinCount);
         Do("wait 1.1");
         Assert.Equal(100, MontaroManager.SaveObject.iDogeCoinCount);
+        Assert.DoesNotContain(Log, l => l.Contains("Exception"));
     }
 
     [Fact]
