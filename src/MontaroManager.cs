@@ -108,6 +108,7 @@ public class MontaroManager : MonoBehaviour
         TriggerBird1Group = false;
         TriggerBird2Group = false;
         GameOver = false;
+        bHasSkipStaion = false;
 
         LastCreatedGroundTag = "Eki";
 

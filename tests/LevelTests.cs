@@ -77,14 +77,20 @@ public class LevelTests : Play
     public void J24_TwoSecondsOnARoofSkipTheStation()
     {
         GameObject runner = StartRun();
-        Do("wait 2");
-        MontaroManager.GroundCount = 13;
-        Do("wait 0.1");
-        Assert.Equal("Current Leve: 4", Log.Last(l => l.StartsWith("Current Leve")));
-        House("StationRoof", 0.7f, -1.6f);
-        Do("press MainAction", "wait 1");
-        Assert.Equal(-1.2f, runner.transform.position.y, 1);
-        Assert.Equal(13, MontaroManager.GroundCount);
-        Until(() => MontaroManager.GroundCount == 15, 1.5f);
+        for (int run = 0; run < 2; run++)
+        {
+            Do("wait 2");
+            MontaroManager.GroundCount = 13;
+            Do("wait 0.1");
+            Assert.Equal("Current Leve: 4", Log.Last(l => l.StartsWith("Current Leve")));
+            House("StationRoof", 0.7f, -1.6f);
+            Do("press MainAction", "wait 1");
+            Assert.Equal(-1.2f, runner.transform.position.y, 1);
+            Assert.Equal(13, MontaroManager.GroundCount);
+            Until(() => MontaroManager.GroundCount == 15, 1.5f);
+            Find<MontaroManager>("Montaro Manger").Restart();
+            Do("wait 1");
+            runner = Find("Montaro");
+        }
     }
 }
