@@ -187,7 +187,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         float lastJumpTime = float.NegativeInfinity;
         bool wasGrounded;
 
-        /// <summary>Jumps when grounded and the cooldown has passed; landing clears JumpedByItem.</summary>
+        /// <summary>Landing clears JumpedByItem.</summary>
         protected override void ComputeDistanceToTheGround()
         {
             base.ComputeDistanceToTheGround();
@@ -195,6 +195,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             wasGrounded = _grounded;
         }
 
+        /// <summary>Jumps when grounded and the cooldown has passed; its own jump clears JumpedByItem.</summary>
         public override void MainActionStart()
         {
             if (GameManager.Instance.Status != GameManager.GameStatus.GameInProgress) return;
