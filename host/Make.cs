@@ -58,7 +58,7 @@ static class Make
     /// <summary>The music, the sound-effect pool and the save, on one object as the game has them.</summary>
     public static GameObject AudioManager(params string[] songs)
     {
-        GameObject audio = Obj("AudioManager").With<AudioSource>();
+        GameObject audio = Obj("AudioManager").With<AudioSource>(a => a.volume = 0);
         List<AudioSource> sources = songs.Select(s => Obj(s, audio).Sound(s, 120).Get<AudioSource>()).ToList();
         return audio.With<AudioBGMControl>(b => b.AllBGMAudioSources = sources).With<AudioSFXControl>()
             .With<SaveOptions>(s => s.AudioManager = audio);

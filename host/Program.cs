@@ -128,6 +128,8 @@ public static class Game
                 .Where(t => t.x > 0 && t.x < 8 && t.y > -3.6f && t.y < -0.5f).OrderBy(t => t.x).Select(t => $"{t.name} {t.x:0.0}");
             s.Append($"  runner at {runner.transform.position.x:0.00}, {runner.transform.position.y:0.00} in {runner.GetComponent<Animator>().runtimeAnimatorController?.name}; ahead: {string.Join(", ", ahead)}\n");
         }
+        AudioSource music = UnityEngine.Object.FindObjectOfType<AudioBGMControl>()?.GetComponent<AudioSource>();
+        if (music != null) s.Append($"  music {music.clip?.name} at {music.volume:0.00}\n");
         s.Append($"  coins {MontaroManager.SaveObject.iDogeCoinCount}\n");
         s.Append("  sounds: " + (Engine.Sounds.Count == 0 ? "none" : string.Join(", ", Engine.Sounds)));
         Engine.Sounds.Clear();

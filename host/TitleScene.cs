@@ -98,7 +98,7 @@ static class TitleScene
         options.With<SetSliderVolume>(s =>
         {
             s.AudioManager = audio; s.sliderMusicVolume = music; s.slidesSFXVolume = sfx;
-            s.textMusicVolume = Label(options, "MusicVolume", "", 300, -100); s.textSFXVolume = Label(options, "SFXVolume", "", 300, -150);
+            s.textMusicVolume = Label(options, "MusicVolume", "0", 300, -100); s.textSFXVolume = Label(options, "SFXVolume", "0", 300, -150);
         });
         SetSliderVolume volume = options.Get<SetSliderVolume>();
         music.onValueChanged.AddListener(volume.ChnageMusicVolume);

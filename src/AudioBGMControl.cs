@@ -61,6 +61,7 @@ public class AudioBGMControl : MonoBehaviour
         {
             instance.StartCoroutine(FadeIn(speed, maxVolume));
         }
+        else FaddingIn = false;
     }
 
     public static void CallFadeOut(float speed)

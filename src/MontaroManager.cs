@@ -145,6 +145,7 @@ public class MontaroManager : MonoBehaviour
         if ((GameOver || MMgameManager.Status == GameManager.GameStatus.GameOver) && !GameOverPlane.activeSelf)
         {
             SaveObject.Distance = MMgameManager.Points;
+            DoSaveGame();
             GameOverPlane.SetActive(true);
         }
     }

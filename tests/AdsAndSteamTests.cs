@@ -26,10 +26,12 @@ public class AdsAndSteamTests : Play
 
         Do("press MainAction", "wait 1", "click CostumeButton", "wait 1");
         Assert.Equal("获得狗币\n100", Find("WatchAdButton").GetComponentInChildrenNamed<Text>("Label").text);
-        Do("click WatchAdButton", "wait 4");
+        Do("click WatchAdButton", "click WatchAdButton", "wait 4");
         Assert.Equal(0, MontaroManager.SaveObject.iDogeCoinCount);
         Do("wait 1.1");
         Assert.Equal(100, MontaroManager.SaveObject.iDogeCoinCount);
+        Do("wait 6");
+        Assert.Equal(200, MontaroManager.SaveObject.iDogeCoinCount);
         Assert.DoesNotContain(Log, l => l.Contains("Exception"));
     }
 

@@ -31,14 +31,14 @@ public class RunTests : Play
     [Fact]
     public void J16_PauseStopsPointsAndMovingThingsUntilPressedAgain()
     {
-        StartRun();
-        Do("press Pause");
-        float points = Points, cat = Find("Bob").transform.position.y;
+        GameObject runner = StartRun();
+        Do("press MainAction", "wait 0.1", "press Pause");
+        float points = Points, cat = Find("Bob").transform.position.y, y = runner.transform.position.y;
         GameObject ground = Engine.Live().First(g => g.name == "EkiGround");
         float x = ground.transform.position.x;
         Do("wait 1");
         Assert.Equal(GameManager.GameStatus.Paused, MontaroManager.MMgameManager.Status);
-        Assert.Equal((points, x, cat), (Points, ground.transform.position.x, Find("Bob").transform.position.y));
+        Assert.Equal((points, x, cat, y), (Points, ground.transform.position.x, Find("Bob").transform.position.y, runner.transform.position.y));
         Do("press Pause", "wait 1");
         Assert.True(Points > points + 9);
         Assert.True(ground.transform.position.x < x - 1);

@@ -82,12 +82,18 @@ public class StartAndEndTests : Play
     }
 
     [Fact]
-    public void J27_ACartEndsTheRunWhenTheRunnerFallsAway()
+    public void J27_ACartEndsTheRunAndMainActionRestartsKeepingTheSave()
     {
         StartRun();
+        MontaroManager.SaveObject.iDogeCoinCount = 6;
         House("HouseCart", 0);
         Until(() => Over, 6);
         Assert.Equal(GameManager.GameStatus.GameOver, MontaroManager.MMgameManager.Status);
-        Assert.Equal(MontaroManager.MMgameManager.Points, MontaroManager.SaveObject.fBestDistance, 0);
+        float best = MontaroManager.SaveObject.fBestDistance;
+        Assert.Equal(MontaroManager.MMgameManager.Points, best, 0);
+
+        Do("press MainAction", "wait 1");
+        Assert.False(Over);
+        Assert.Equal((best, 6), (MontaroManager.SaveObject.fBestDistance, MontaroManager.SaveObject.iDogeCoinCount));
     }
 }

@@ -73,6 +73,14 @@ public class TitleTests : Play
         Engine.Sounds.Clear();
         Do("click OptionsBack");
         Assert.Contains("confirm (0.30)", Engine.Sounds);
+
+        Do("wait 1", "click OptionsButton", "wait 1", "slide MusicSlider 0", "click OptionsBack");
+        Restart();
+        Do("press MainAction", "wait 1", "click OptionsButton", "wait 1");
+        Assert.Equal(0f, Find<AudioSource>("AudioManager").volume);
+        Assert.Equal("0", Find<Text>("MusicVolume").text);
+        Do("slide MusicSlider 5", "wait 0.1");
+        Assert.Equal(0.5f, Find<AudioSource>("AudioManager").volume, 3);
     }
 
     [Fact]
@@ -153,7 +161,9 @@ public class TitleTests : Play
         Assert.Null(Find("Skin2"));
         Assert.NotNull(Find("Skin1"));
 
+        Engine.Sounds.Clear();
         Do("click BackSimpleChinese", "wait 1", "click CostumeButton", "wait 1");
+        Assert.Equal(17, Engine.Sounds.Count(s => s.StartsWith("skinDrop")));
         Assert.NotNull(Find("Skin2"));
         Assert.True(Find("Skin2").transform.Find("Plane").gameObject.activeSelf);
     }
@@ -226,6 +236,7 @@ public class TitleTests : Play
         Assert.Equal(0.5f, Find<AudioSource>("AudioManager").volume, 3);
         Engine.LoadScene("MainScene");
         Assert.NotEqual(first, AudioBGMControl.currentBGM);
+        Do("wait 1.2");
         AudioBGMControl.CallFadeOut(0.1f);
         Do("wait 1");
         Assert.True(Find<AudioSource>("AudioManager").volume < 0.01f);

@@ -1,7 +1,7 @@
 // Stand-in for the ad networks ADMgr names (no network is reached): each plays test ads. An ad is
 // cached a short simulated while after ADLoad; ADShow plays a cached one, and a reward or
 // full-screen ad ends after its simulated length with complete, then close. A banner stays up
-// until ADClose. Every step is logged and reported back to ADMgr.
+// until ADClose. While an ad is up, a show is refused. Every step is logged and reported to ADMgr.
 using System.Collections;
 using UnityEngine;
 
@@ -50,7 +50,7 @@ public abstract class TestADNetwork : MonoBehaviour, IADManager
 
     public bool ADShow()
     {
-        if (!cached) return false;
+        if (!cached || playing) return false;
         cached = false;
         playing = true;
         Debug.Log($"{sdkType}: showing a {adStyle} test ad");

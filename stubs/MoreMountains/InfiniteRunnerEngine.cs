@@ -43,11 +43,11 @@ namespace MoreMountains.InfiniteRunnerEngine
         public void AddPoints(float pointsToAdd) => Points += pointsToAdd;
         public void SetPointsPerSecond(float pointsPerSecond) => PointsPerSecond = pointsPerSecond;
 
-        /// <summary>Toggles Paused and back to the status it had.</summary>
+        /// <summary>Toggles Paused and back to the status it had; a pause stops the game's time.</summary>
         public void Pause()
         {
-            if (Status == GameStatus.Paused) Status = statusBeforePause;
-            else { statusBeforePause = Status; Status = GameStatus.Paused; }
+            if (Status == GameStatus.Paused) { Status = statusBeforePause; Time.timeScale = 1; }
+            else { statusBeforePause = Status; Status = GameStatus.Paused; Time.timeScale = 0; }
         }
     }
 

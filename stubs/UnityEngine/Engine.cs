@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static string pendingLoad;
         internal static bool makingAsset, suspended;
         internal static int frame;
-        internal static double time;
+        internal static double time, gameTime;
         internal static readonly HashSet<string> wanted = new HashSet<string>();
         static Vector3? pointer;
         static Collider2D hovered, pressedOn;
@@ -39,7 +39,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); destroyQueue.Clear(); routines.Clear(); asyncOps.Clear(); Sounds.Clear(); wanted.Clear();
             Input.held.Clear(); Input.before.Clear(); Physics2D.contacts.Clear(); PlayerPrefs.values = null;
-            pendingLoad = null; SceneName = null; QuitRequested = false; frame = 0; time = 0; Time.deltaTime = 0;
+            pendingLoad = null; SceneName = null; QuitRequested = false; frame = 0; time = gameTime = 0; Time.deltaTime = 0; Time.timeScale = 1;
             pointer = null; hovered = pressedOn = null; DataPath = dataPath;
         }
 
@@ -67,17 +67,18 @@ namespace UnityEngine
         {
             frame++;
             time += StepSeconds;
-            Time.deltaTime = StepSeconds;
+            Time.deltaTime = StepSeconds * Time.timeScale;
+            gameTime += Time.deltaTime;
             Input.before = Input.held;
             Input.held = new HashSet<string>(wanted);
             foreach (MonoBehaviour b in Behaviours())
                 if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
-            Physics2D.Step(StepSeconds);
+            if (Time.deltaTime > 0) Physics2D.Step(Time.deltaTime);
             PointerEvents();
             foreach (MonoBehaviour b in Behaviours())
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "Update");
             foreach (Routine r in routines.ToArray()) r.Resume();
-            foreach (Animation a in Components<Animation>()) a.Tick(StepSeconds);
+            foreach (Animation a in Components<Animation>()) a.Tick(Time.deltaTime);
             Renderer.RenderFrame();
             FinishFrame();
         }
@@ -172,19 +173,29 @@ namespace UnityEngine
             return list;
         }
 
-        /// <summary>Applies a change to the hierarchy, then wakes or sleeps every object whose active state it changed.</summary>
+        // While changes cascade (an OnEnable activating more), the active state each object's behaviours were last told of.
+        static readonly Dictionary<GameObject, bool> told = new Dictionary<GameObject, bool>(ReferenceEqualityComparer.Instance);
+        static int cascading;
+
+        /// <summary>Applies a change to the hierarchy, then wakes or sleeps, once, every object whose active state it changed.</summary>
         static void ChangeActivity(GameObject root, Action change)
         {
+            if (suspended) { change(); return; }
             List<GameObject> sub = Subtree(root);
-            bool[] before = sub.Select(g => g.activeInHierarchy).ToArray();
+            foreach (GameObject g in sub) told.TryAdd(g, g.activeInHierarchy);
             change();
-            if (suspended) return;
-            for (int i = 0; i < sub.Count; i++)
+            cascading++;
+            try
             {
-                bool after = sub[i].activeInHierarchy;
-                if (after && !before[i]) Wake(sub[i]);
-                else if (!after && before[i]) Sleep(sub[i]);
+                foreach (GameObject g in sub)
+                {
+                    bool after = g.activeInHierarchy;
+                    if (after == told[g]) continue;
+                    told[g] = after;
+                    if (after) Wake(g); else Sleep(g);
+                }
             }
+            finally { if (--cascading == 0) told.Clear(); }
         }
 
         internal static void SetActive(GameObject go, bool value)
@@ -308,7 +319,7 @@ namespace UnityEngine
                     if (!moved) { stack.Pop(); continue; }
                     object current = stack.Peek().Current;
                     if (current is IEnumerator nested) { stack.Push(nested); continue; }
-                    wakeTime = current is WaitForSeconds w ? time + w.seconds - 1e-6 : 0;
+                    wakeTime = current is WaitForSeconds w ? gameTime + w.seconds - 1e-6 : 0;
                     waitOp = current as AsyncOperation;
                     wakeFrame = frame + 1;
                     return true;
@@ -320,7 +331,7 @@ namespace UnityEngine
             {
                 if (!routines.Contains(this)) return;
                 if (!owner || !owner.gameObject.activeInHierarchy) { routines.Remove(this); return; }
-                if (frame < wakeFrame || time < wakeTime || (waitOp != null && !waitOp.isDone)) return;
+                if (frame < wakeFrame || gameTime < wakeTime || (waitOp != null && !waitOp.isDone)) return;
                 if (!Advance()) routines.Remove(this);
             }
         }
@@ -437,8 +448,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time => (float)Engine.time;
+        /// <summary>Game time: it runs at timeScale, so a time scale of 0 stops physics, waits and clips while Update goes on.</summary>
+        public static float time => (float)Engine.gameTime;
         public static float deltaTime { get; internal set; }
+        public static float timeScale { get; set; } = 1;
     }
 
     public enum KeyCode { UpArrow, DownArrow, Mouse0 }
