@@ -37,13 +37,13 @@ static class RunScene
 
         // The runner.
         GameObject dust = Prefab("Dust").Sprite().Anim(("Burst", 0.3f, null)).With<DustControl>().With<MovingObject>();
-        GameObject runner = Obj("Montaro", null, -3.32f, -2.75f).Tag("Player").Body(2).Box(0.44f, 0.34f, false, 0, -0.08f)
+        GameObject runner = Obj("Montaro", null, -3.32f, -2.75f).Tag("Player").Body(1.6f).Box(0.44f, 0.34f, false, 0, -0.08f)
             .With<RigidbodyInterface>().With<Animator>().With<SkinSelector>(SetSkins);
         GameObject sprite = Obj("Sprite", runner).Sprite().With<PixelSnap>();
         GameObject mask = Obj("Mask", runner).Sprite();
         Obj("Dust", runner, 0, -0.25f);
         Obj("Manekineko", runner).Tag("Manekineko").Box(3, 3).With<CoinManeki>();
-        runner.With<Jumper>().With<AnimationControl>(a => { a.PlayerAnimationGameObject = sprite; a.MaskAnimationGameObject = mask; })
+        runner.With<Jumper>(j => j.JumpForce = 7.2f).With<AnimationControl>(a => { a.PlayerAnimationGameObject = sprite; a.MaskAnimationGameObject = mask; })
             .With<CreateDust>(c => { c.isPlayer = true; c.ListDust = new List<GameObject> { dust }; });
 
         Obj("TheGround", null, 0, -3.5f).Box(30, 1, false);
@@ -63,7 +63,7 @@ static class RunScene
         GameObject roof = Prefab("StationRoof").Sprite().Box(6, 0.3f, false).With<PlatformEffector2D>().With<OnRoofControl>().With<MovingObject>().With<OutOfBoundsDestory>();
         Obj("Presensor", roof, 2.6f, 0.4f).Box(0.8f, 0.4f).With<OnRoofPresensorControl>();
         GameObject scenery(string name) => Prefab(name).Sprite().Box(5, 2).With<MovingObject>().With<OutOfBoundsDestory>();
-        GameObject jk = Prefab("JK").Sprite().Box(0.5f, 1).With<Animator>().With<MovingObject>(m => m.Speed = 1.4f).With<OutOfBoundsDestory>();
+        GameObject jk = Prefab("JK").Sprite().Box(0.5f, 1).With<Animator>().With<MovingObject>(m => m.Speed = 14).With<OutOfBoundsDestory>();
         GameObject pantsu = Prefab("PantsuEffect").With<Animator>().Sound("scoreJk", 0.2f).With<PantsuControl>(p => p.PantsuType = new[] { new Sprite(), new Sprite(), new Sprite() });
         Obj("Pantsu", pantsu).Sprite();
         jk.With<JKFlyControl>(j => { j.walking = true; j.PantsuAnimationControl = pantsu; j.PantsuAnimationAnchor = Obj("Anchor", jk, 0, 0.8f); });
@@ -84,6 +84,9 @@ static class RunScene
             s.JKSpawner.Get<DistanceSpawner>().MinimumGap = Vector3.right;
             s.JKSpawner.Get<DistanceSpawner>().MaximumGap = 10 * Vector3.right;
             s.EkiGround = eki; s.MichiGround = michi;
+            // Grounds and roofs come in just outside the view's right edge (x 7.68).
+            s.GroundSpawner.transform.position = new Vector3(16, -3.5f);
+            s.StationRoofSpawner.transform.position = new Vector3(11, -1.6f);
         });
         GameObject[] toshi = spawners.Get<SpawnerManager>().ToshiHouseSpawner.Get<MultipleObjectPooler>().Pool.Select(p => p.GameObjectToPool).ToArray();
         spawners.Get<SpawnerManager>().ToshiHouseSpawner.With<HouseCreateControl>(h => h.ListHouseCreateSetting = new List<HouseCreateSet>
@@ -101,11 +104,11 @@ static class RunScene
             string n = first ? "1" : "2";
             GameObject attack = Obj("Bird" + n + "Attack", null, 14, 0).Sprite().Box(0.5f, 0.4f).With<Animator>().With<MovingObject>()
                 .With<KillPlayerOnHit>().With<BirdsAttack>(b => b.IsBird1 = first).With<BirdsAnimationControl>(b => b.Bird1 = first);
-            Obj("Bird" + n + "Warning", null, 6.5f, -2).Sprite().Sound("warning").With<MovingObject>(m => { m.Direction = Vector3.up; m.Speed = 0; })
+            Obj("Bird" + n + "Warning", null, 6.5f, -2).Sprite().Sound("warning").With<MovingObject>(m => { m.Direction = Vector3.up; m.Speed = 0; m.Acceleration = 10; })
                 .With<LittleBirdsWarningControl>(w => { w.Bird1Group = first; w.AttackObj = attack; });
         }
         Obj("RunCat", null, 5, -2.6f).Sprite().With<MovingObject>(m => m.Speed = 4).With<RunCatControl>();
-        Obj("Missile", null, -7, -1).Sprite().With<MovingObject>(m => { m.Direction = Vector3.zero; m.Speed = 0; }).With<TestMissile>();
+        Obj("Missile", null, -7, -1).Sprite().With<MovingObject>(m => { m.Direction = Vector3.zero; m.Speed = 0; m.Acceleration = 10; }).With<TestMissile>();
         Obj("Bob", null, -5, 3).Sprite().With<TestSinMmoving>();
         GameObject wheel = Obj("Wheel", null, 6.5f, 3.5f).Sprite().With<Rigidbody>();
         wheel.With<ExampleWheelController>(w => { w.acceleration = 20; w.motionVectorRenderer = wheel.Get<SpriteRenderer>(); });
@@ -125,7 +128,7 @@ static class RunScene
 
     static GameObject Ground(string name, string tag)
     {
-        GameObject ground = Prefab(name).Tag(tag).Sprite().Box(6, 1).With<MovingObject>();
+        GameObject ground = Prefab(name).Tag(tag).Sprite().Box(16, 1).With<MovingObject>();
         Obj("StationPosition", ground, 0, 1.5f);
         return ground;
     }
@@ -212,6 +215,7 @@ static class RunScene
             .With<HitDownByMouse>(h => { h.HitAudioClips = Clips("hit1", "hit2", "hit3"); h.HitEffect = Prefab("HitEffect").Sprite().With<MovingObject>(); });
         GameObject rich = House("ToshiRich");
         Obj("richneko", rich, 0, 2).Sprite().Box(0.5f, 0.5f);
+        Obj("WallCat", rich, 1.5f, -0.4f).Sprite().Box(0.6f, 0.3f).With<Animator>().Sound("nya").With<ColliderTriggerJumpTest>(j => j.IsWallCat = true);
         CoinGroup(rich, -0.6f, 0.6f);
         return new[] { hazard, manhole, cats, rich };
     }

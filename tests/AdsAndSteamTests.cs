@@ -84,5 +84,13 @@ public class AdsAndSteamTests : Play
         Restart(() => SteamManager.IsDebugging = true);
         Do("press MainAction");
         Assert.DoesNotContain(Engine.Live(), g => g.name == "SteamAchievementsManger");
+
+        Restart();
+        GameObject runner = StartRun();
+        Object.Destroy(Find("SteamAchievementsManger"));
+        House("ToshiRich", 0);
+        Until(() => runner.GetComponent<MoreMountains.InfiniteRunnerEngine.Jumper>().JumpedByItem);
+        Assert.True(runner.GetComponent<Rigidbody2D>().velocity.y > 2);
+        Assert.NotNull(Find("SteamAchievementsManger"));
     }
 }

@@ -32,14 +32,16 @@ public class AnimalTests : Play
         Assert.Contains(Engine.Live(), g => g.name == "HitEffect(Clone)");
         Do("wait 0.35");
         Assert.False(chicken);
-        float left = 0, right = 0;
+        float left = 0, right = 0, inView = 0;
         Until(() =>
         {
             float x = Find("ChickenGroup").transform.position.x;
             if (x < 19) { left = System.Math.Max(-x, left); right = System.Math.Max(x, right); }
+            if (System.Math.Abs(x) < 7) inView += Engine.StepSeconds;
             return !MontaroManager.TriggerChickenGroup;
-        }, 6);
+        }, 12);
         Assert.True(left > 6 && right > 6);
+        Assert.True(inView > 2);
     }
 
     [Fact]
@@ -76,7 +78,7 @@ public class AnimalTests : Play
         Until(() => attack.position.x < 10, 3);
         Assert.Equal(sign.transform.position.y, attack.position.y, 1);
         Assert.True(attack.GetComponent<Animator>().enabled);
-        Until(() => !MontaroManager.TriggerBird1Group, 3);
+        Until(() => !MontaroManager.TriggerBird1Group, 7);
         Assert.Equal(new Vector3(14, 0).x, attack.position.x);
         Assert.False(attack.GetComponent<MovingObject>().enabled);
     }
@@ -91,7 +93,7 @@ public class AnimalTests : Play
         Assert.Equal(1.6f, bird.GetComponent<Rigidbody2D>().gravityScale);
         Until(() => round.childCount == 3 && round.GetChild(0).name == "BowlingBird(Clone)", 4);
         Assert.Equal(-5f, round.position.x, 0);
-        Do("wait 1.5");
+        Do("wait 7");
         Assert.Equal(0f, round.position.x, 0);
         Assert.Equal(0f, round.GetComponent<MovingObject>().Speed);
     }
@@ -117,9 +119,10 @@ public class AnimalTests : Play
     {
         House("ToshiCats", 0);
         Rigidbody2D body = runner.GetComponent<Rigidbody2D>();
+        float gravity = body.gravityScale;
         Until(() => runner.GetComponent<Animator>().GetBool("Fly"));
         Assert.True(body.velocity.x > 1 && body.velocity.y > 2);
-        Assert.Equal(1.6f, body.gravityScale);
+        Assert.Equal(gravity, body.gravityScale);
         Assert.Contains("nya (0.50)", Engine.Sounds);
 
         Engine.LoadScene("Montaro");
@@ -148,7 +151,7 @@ public class AnimalTests : Play
         Assert.Contains("scoreJk (0.50)", Engine.Sounds);
         jk.gameObject.SendMessage("SetHasFlied");
         Assert.True(jk.GetComponent<Animator>().GetBool("HasFlied"));
-        Assert.Equal(1.05f, jk.GetComponent<MovingObject>().Speed, 3);
+        Assert.Equal(10.5f, jk.GetComponent<MovingObject>().Speed, 3);
     }
 
     [Fact]
@@ -162,12 +165,14 @@ public class AnimalTests : Play
         Transform rolled = House("JK", 0, -2.3f).transform;
         Until(() => rolled.GetComponent<Animator>().GetBool("Run"), 3);
         Assert.Equal(8f, rolled.GetComponent<MovingObject>().Speed);
+        Assert.False(rolled.GetComponent<Animator>().GetBool("Pass"));
 
         runner.GetComponent<AnimationControl>().Rolling = false;
         Find<MontaroManager>("Montaro Manger").GoRush();
         Transform rushed = House("JK", 0, -2.3f).transform;
         Until(() => rushed.GetComponent<Animator>().GetBool("Run"), 3);
         Do("wait 0.05");
+        Assert.False(rushed.GetComponent<Animator>().GetBool("Pass"));
         Assert.Equal(2, MontaroManager.SaveObject.iPantsuCount);
     }
 }

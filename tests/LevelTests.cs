@@ -17,6 +17,7 @@ public class LevelTests : Play
         SpawnerManager spawners = Find<SpawnerManager>("SpawnerManager");
         List<MultipleObjectPoolerObject> grounds = spawners.GroundSpawner.GetComponent<MultipleObjectPooler>().Pool;
         var seen = new HashSet<string>();
+        var stations = new HashSet<GameObject>();
         Until(() =>
         {
             string level = Log.LastOrDefault(l => l.StartsWith("Current Leve")) ?? "none";
@@ -25,15 +26,16 @@ public class LevelTests : Play
             if (Spawning(spawners.StationRoofSpawner)) seen.Add(level + " roof");
             if (Spawning(spawners.TrainSpawner)) seen.Add(level + " train");
             seen.Add(level + (grounds[0].Enabled ? " eki" : "") + (grounds[1].Enabled ? " michi" : ""));
-            if (Engine.Live().Any(g => g.name == "Station(Clone)")) seen.Add(level + " station");
+            foreach (GameObject station in Engine.Live().Where(g => g.name == "Station(Clone)")) { seen.Add(level + " station"); stations.Add(station); }
             return Log.Count(l => l == "Current Leve: 1") == 2;
-        }, 90);
+        }, 240);
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 0, 1 }, Log.Where(l => l.StartsWith("Current Leve")).Select(l => l.Last() - '0'));
         Assert.Subset(seen, new HashSet<string> { "Current Leve: 2 inaka", "Current Leve: 6 toshi", "Current Leve: 4 roof", "Current Leve: 6 train",
             "Current Leve: 0 eki", "Current Leve: 2 michi", "Current Leve: 4 eki", "Current Leve: 6 michi", "Current Leve: 2 station", "Current Leve: 4 station" });
         Assert.DoesNotContain("Current Leve: 4 inaka", seen);
         Assert.DoesNotContain("Current Leve: 2 toshi", seen);
         Assert.True(MontaroManager.HouseCount > 10);
+        Assert.Equal(4, stations.Count);
     }
 
     [Fact]
@@ -80,13 +82,13 @@ public class LevelTests : Play
         for (int run = 0; run < 2; run++)
         {
             Do("wait 2");
-            MontaroManager.GroundCount = 13;
-            Do("wait 0.1");
-            Assert.Equal("Current Leve: 4", Log.Last(l => l.StartsWith("Current Leve")));
-            House("StationRoof", 0.7f, -1.6f);
+            MontaroManager.GroundCount = 11;
+            GameObject roof = null;
+            Until(() => (roof = Engine.Live().FirstOrDefault(g => g.name == "StationRoof" && g.activeInHierarchy && g.transform.position.x < 1)) != null, 30);
+            Assert.Equal((14, "Current Leve: 4"), (MontaroManager.GroundCount, Log.Last(l => l.StartsWith("Current Leve"))));
             Do("press MainAction", "wait 1");
             Assert.Equal(-1.2f, runner.transform.position.y, 1);
-            Assert.Equal(13, MontaroManager.GroundCount);
+            Assert.Equal(14, MontaroManager.GroundCount);
             Until(() => MontaroManager.GroundCount == 15, 1.5f);
             Find<MontaroManager>("Montaro Manger").Restart();
             Do("wait 1");

@@ -235,9 +235,10 @@ public class RunTests : Play
         Assert.Equal((4f, 16f, 0f), (Find<LevelManager>("LevelManager").MaximumSpeed, MontaroManager.MMgameManager.PointsPerSecond, runner.GetComponent<Jumper>().CooldownBetweenJumps));
         Do("wait 2");
         Assert.Equal(-2.82f, runner.transform.position.x, 1);
-        Assert.Equal(-2f, Find("RunCat").transform.position.x, 0);
-        Do("wait 6");
-        Assert.False(MontaroManager.OnRush);
+        Until(() => Find("RunCat").transform.position.x <= -2, 4);
+        Do("wait 0.5");
+        Assert.Equal(-2f, Find("RunCat").transform.position.x, 1);
+        Until(() => !MontaroManager.OnRush, 8);
         Assert.Equal((2.5f, 10f, 0.3f), (Find<LevelManager>("LevelManager").MaximumSpeed, MontaroManager.MMgameManager.PointsPerSecond, runner.GetComponent<Jumper>().CooldownBetweenJumps));
         Do("wait 2");
         Assert.Equal(-3.32f, runner.transform.position.x, 1);

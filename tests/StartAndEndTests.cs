@@ -76,7 +76,7 @@ public class StartAndEndTests : Play
 
         Do("click RestartButton", "wait 1");
         Assert.False(Over);
-        Assert.Equal((3, 0), (MontaroManager.MontarLive, MontaroManager.GroundCount));
+        Assert.Equal((3, 1), (MontaroManager.MontarLive, MontaroManager.GroundCount));
         Assert.InRange(MontaroManager.MMgameManager.Points, 0, 8);
         Assert.True(File.Exists(Path.Combine(Data, "SaveData", "Save.sav")));
     }

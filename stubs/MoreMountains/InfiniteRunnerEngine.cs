@@ -93,10 +93,13 @@ namespace MoreMountains.InfiniteRunnerEngine
         }
     }
 
-    /// <summary>Moves by Direction x Speed x the level's speed each second, still while paused.</summary>
+    /// <summary>
+    /// Moves by Direction x Speed/10 x the level's speed each second, still while paused. Speeds are on
+    /// the scripts' scale, where the level's own things move at 10: a passer-by sped to 8 falls behind them.
+    /// </summary>
     public class MovingObject : MonoBehaviour
     {
-        public float Speed = 1f;
+        public float Speed = 10f;
         public float Acceleration;
         public Vector3 Direction = Vector3.left;
 
@@ -104,7 +107,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (GameManager.Instance.Status == GameManager.GameStatus.Paused) return;
             Speed += Acceleration * Time.deltaTime;
-            transform.position += Direction * (Speed * LevelManager.Instance.Speed * Time.deltaTime);
+            transform.position += Direction * (Speed / 10 * LevelManager.Instance.Speed * Time.deltaTime);
         }
     }
 
