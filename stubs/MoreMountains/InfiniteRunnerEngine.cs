@@ -94,8 +94,9 @@ namespace MoreMountains.InfiniteRunnerEngine
     }
 
     /// <summary>
-    /// Moves by Direction x Speed/10 x the level's speed each second, still while paused. Speeds are on
-    /// the scripts' scale, where the level's own things move at 10: a passer-by sped to 8 falls behind them.
+    /// Moves by Direction x Speed/10 x the level's speed each second of game time (none while paused).
+    /// Speeds are on the scripts' scale, where the level's own things move at 10: a passer-by sped to 8
+    /// falls behind them.
     /// </summary>
     public class MovingObject : MonoBehaviour
     {
@@ -105,7 +106,6 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         void Update()
         {
-            if (GameManager.Instance.Status == GameManager.GameStatus.Paused) return;
             Speed += Acceleration * Time.deltaTime;
             transform.position += Direction * (Speed / 10 * LevelManager.Instance.Speed * Time.deltaTime);
         }
