@@ -41,8 +41,8 @@ public class AnimationControl : MonoBehaviour
         else
             MaskOn = SettingData.bMaskOn;
 
-        if (PlayerAnimationGameObject.transform.localRotation.z <= -60 && 
-            PlayerAnimationGameObject.transform.localRotation.z >= -348)
+        if (PlayerAnimationGameObject.transform.localEulerAngles.z - 360 <= -60 && 
+            PlayerAnimationGameObject.transform.localEulerAngles.z - 360 >= -348)
             SetRightRolling();
 
         MaskAnimationGameObject.SetActive(MaskOn);
@@ -87,7 +87,7 @@ public class AnimationControl : MonoBehaviour
     {
         MMAnimator.UpdateAnimatorFloatIfExists(playerAnimator, "PlayerSpeed", 1);
         Rolling = false;
-        PlayerAnimationGameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+        PlayerAnimationGameObject.transform.rotation = Quaternion.identity;
     }
 
     public void SetBananaJumping()

@@ -68,8 +68,9 @@ public class AudioSFXControl : MonoBehaviour
             if (scoreCount > 1)
             {
                 // Overlapping "score" sounds get quieter. With SFXVolume 10, a second one plays at
-                // log10(7) ≈ 0.85 and a third at log10(6) ≈ 0.78. Recover decrements the count.
-                pASFXGO.GetComponent<AudioSource>().volume = (SFXVolume / 10f) * Mathf.Log10(10 - scoreCount - 1);
+                // log10(7) ≈ 0.85 and a third at log10(6) ≈ 0.78; from the eighth on they are silent.
+                // Recover decrements the count.
+                pASFXGO.GetComponent<AudioSource>().volume = (SFXVolume / 10f) * Mathf.Log10(Mathf.Max(10 - scoreCount - 1, 1));
             }
             else
             {
@@ -89,6 +90,11 @@ public class AudioSFXControl : MonoBehaviour
             if (ScoreJKWaitForPlay < 2)
             {
                 instance.StartCoroutine(DelayToPlayJKScore(pASFXGO));
+            }
+            else
+            {
+                // The pending replay plays on the first source, so this one goes back to the pool.
+                instance.StartCoroutine(Recover(pASFXGO));
             }
             return;
         }

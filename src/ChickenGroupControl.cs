@@ -180,7 +180,7 @@ public class ChickenGroupControl : MonoBehaviour
                 GetComponent<MoreMountains.InfiniteRunnerEngine.MovingObject>().Speed = DefaultRunToRightSpeed;
                 foreach (var item in listOfChicken)
                 {
-                    item.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                    item.transform.localRotation = Quaternion.identity;
                 }
             }
         }

@@ -130,9 +130,7 @@ public class ColliderTriggerForceCartTest : MonoBehaviour
 
                     if (RandomForce)
                     {
-                        // The y range is negated from RandomForceMin.y; with the defaults it runs
-                        // from 0.5 to 1, so the random push always points upward.
-                        HitActionDirection +=  new Vector2(Random.Range(RandomForceMin.x, RandomForceMAX.x), Random.Range(-RandomForceMin.y, RandomForceMAX.y));
+                        HitActionDirection +=  new Vector2(Random.Range(RandomForceMin.x, RandomForceMAX.x), Random.Range(RandomForceMin.y, RandomForceMAX.y));
 
                         // This flips the sign of HitActionRotating for good; it is not restored
                         // the way the direction is.
@@ -200,8 +198,7 @@ public class ColliderTriggerForceCartTest : MonoBehaviour
         gameObject.GetComponent<Rigidbody2D>().gravityScale = 0;
         gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         gameObject.GetComponent<Rigidbody2D>().angularVelocity = 0;
-        // An all-zero quaternion is used here as the reset rotation.
-        gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+        gameObject.transform.rotation = Quaternion.identity;
 
         if (isCart)
         {
@@ -228,7 +225,7 @@ public class ColliderTriggerForceCartTest : MonoBehaviour
         gameObject.transform.Find("montaro_Cart(Platform2)").GetComponent<BoxCollider2D>().isTrigger = false;
 
         gameObject.transform.Find(DefaultBoxObjectName).transform.localPosition = new Vector2(-0.01f, 0.08f);
-        gameObject.transform.Find(DefaultBoxObjectName).transform.rotation = new Quaternion(0, 0, 0, 0);
+        gameObject.transform.Find(DefaultBoxObjectName).transform.rotation = Quaternion.identity;
     }
 
 

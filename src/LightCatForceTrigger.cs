@@ -191,6 +191,7 @@ public class LightCatForceTrigger : MonoBehaviour
         {
             GetComponent<KillPlayerOnHit>().IsDisabled = false;
             GetComponent<Rigidbody2D>().velocity = Vector3.zero;
+            GetComponent<Rigidbody2D>().angularVelocity = 0;
             gameObject.GetComponent<Rigidbody2D>().gravityScale = 0f;
             hasTrigger = false;
         }

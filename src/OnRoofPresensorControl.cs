@@ -23,7 +23,6 @@ public class OnRoofPresensorControl : MonoBehaviour
         {
             Debug.Log("SetPlatformEffector2D to 180Degree!");
             gameObject.transform.parent.gameObject.GetComponent<OnRoofControl>().SetPlatformEffector2D180Degree();
-            MontaroManager.SetSkipStation();
         }
     }
 }

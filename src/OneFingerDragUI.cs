@@ -68,7 +68,7 @@ public class OneFingerDragUI : MonoBehaviour
                     //OneFingerDragUI before Position
                     Debug.Log("Mousce Position1: " + Input.mousePosition.x + ", " + Input.mousePosition.y);
                     
-                    prePos = RectTransformUtility.WorldToScreenPoint(UICamera, Input.mousePosition);
+                    prePos = Input.mousePosition;
 
                     TowardTarget();                    
                 }

@@ -288,6 +288,8 @@ public class SpawnerManager : MonoBehaviour
         StationBuildingSpawner.SetActive(false);
         InakaHouseSpawner.SetActive(false);
         ToshiHouseSpawner.SetActive(false);
+        ToshiBuildingSpawner.SetActive(false);
+        TrainSpawner.SetActive(false);
     }
     /// <summary>
     /// Only station phases 0 and 4 have an ending ground; every other phase returns -1.

@@ -26,12 +26,7 @@ public class TitleDogeHoleControl : MonoBehaviour
             Actiion = true;
             GetComponent<Animator>().SetBool("HasAction", false);
             GetComponent<Animator>().SetInteger("Skin", Random.Range(1,4));
-            // Each click toggles the achievement, locking it again if it is already unlocked.
-            if (GGManager.GetSteamAchievementStatus("NEW_ACHIEVEMENT_1_4"))
-            {
-                GGManager.DEBUG_LockSteamAchievement("NEW_ACHIEVEMENT_1_4");
-            }
-            else
+            if (!GGManager.GetSteamAchievementStatus("NEW_ACHIEVEMENT_1_4"))
             {
                 GGManager.UnlockSteamAchievement("NEW_ACHIEVEMENT_1_4");
             }

@@ -54,7 +54,7 @@ public class TitleRecycleCatControl : MonoBehaviour
         StartCoroutine(ResumeFingerDrag(collision));
         // The impulse is 4 to 6 sideways in a random direction and 8 upward.
         collision.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(4f, 6f) * (Random.Range(-1f, 1f) < 0 ? 1 : -1), 8f), ForceMode2D.Impulse);
-        collision.GetComponent<Rigidbody2D>().AddTorque(1f * (Random.Range(-1f, 1f) < 0 ? 1 : -1), ForceMode2D.Force);
+        collision.GetComponent<Rigidbody2D>().AddTorque(1f * (Random.Range(-1f, 1f) < 0 ? 1 : -1), ForceMode2D.Impulse);
         if (GetComponent<AudioSource>() != null)
         {
             AudioSFXControl.PlayAudio(GetComponent<AudioSource>().clip);

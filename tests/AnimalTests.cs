@@ -32,16 +32,19 @@ public class AnimalTests : Play
         Assert.Contains(Engine.Live(), g => g.name == "HitEffect(Clone)");
         Do("wait 0.35");
         Assert.False(chicken);
-        float left = 0, right = 0, inView = 0;
+        float left = 0, right = 0, inView = 0, facingRight = -1;
         Until(() =>
         {
-            float x = Find("ChickenGroup").transform.position.x;
+            Transform group = Find("ChickenGroup").transform;
+            float x = group.position.x;
             if (x < 19) { left = System.Math.Max(-x, left); right = System.Math.Max(x, right); }
+            if (group.GetComponent<MovingObject>().Speed > 0 && group.GetComponent<MovingObject>().Direction.x > 0) facingRight = group.GetChild(0).localRotation.w;
             if (System.Math.Abs(x) < 7) inView += Engine.StepSeconds;
             return !MontaroManager.TriggerChickenGroup;
         }, 12);
         Assert.True(left > 6 && right > 6);
         Assert.True(inView > 2);
+        Assert.Equal(1, facingRight);
     }
 
     [Fact]

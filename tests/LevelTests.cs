@@ -88,8 +88,10 @@ public class LevelTests : Play
             Assert.Equal((14, "Current Leve: 4"), (MontaroManager.GroundCount, Log.Last(l => l.StartsWith("Current Leve"))));
             Do("press MainAction", "wait 1");
             Assert.Equal(-1.2f, runner.transform.position.y, 1);
+            int sensed = Log.Count(l => l == "SetPlatformEffector2D to 180Degree!");
+            Until(() => Log.Count(l => l == "SetPlatformEffector2D to 180Degree!") > sensed, 1.5f);
             Assert.Equal(14, MontaroManager.GroundCount);
-            Until(() => MontaroManager.GroundCount == 15, 1.5f);
+            Until(() => MontaroManager.GroundCount == 15, 1);
             Find<MontaroManager>("Montaro Manger").Restart();
             Do("wait 1");
             runner = Find("Montaro");

@@ -223,6 +223,14 @@ public class RunTests : Play
         Assert.True(runner.GetComponent<Jumper>().JumpedByItem);
         Assert.Equal(0.005f, Find<ScreenShake>("Montaro Manger").shakeDelta);
         Assert.Single(Engine.Sounds, s => s.StartsWith("boing"));
+
+        // Landed, the roll runs backwards until the sprite stands a quarter turn round.
+        Until(() => Body(runner).velocity.y == 0 && runner.transform.position.y < -2.7f, 3);
+        Do("send Montaro ReveseRolling");
+        Assert.Equal(-1, runner.GetComponent<Animator>().GetFloat("PlayerSpeed"));
+        runner.transform.Find("Sprite").localRotation = new Quaternion(0, 0, -0.7071f, 0.7071f);
+        Do("wait 0.05");
+        Assert.Equal(1, runner.GetComponent<Animator>().GetFloat("PlayerSpeed"));
     }
 
     [Fact]

@@ -259,6 +259,7 @@ public class TitleTests : Play
         Do("wait 0.5");
         Assert.Equal(3, Engine.Sounds.Count(s => s.StartsWith("scoreJk")));
         Do("wait 0.5");
+        Assert.Null(Find("SFXAudioGameObject"));
         AudioSFXControl.PlayAudio(score);
         Assert.Equal("score (0.50)", Engine.Sounds.Last());
     }

@@ -142,7 +142,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 localPosition;
-        public Quaternion localRotation;
+        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -154,6 +154,7 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
 

@@ -52,6 +52,21 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
+        /// <summary>Degrees in 0..360, z then x then y, as the engine reports them.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float ex = (float)System.Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1));
+                float ey = (float)System.Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                float ez = (float)System.Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+            }
+        }
+
+        static float Degrees(float radians) => Mathf.Repeat(radians * 180 / (float)System.Math.PI, 360);
     }
 
     public struct Rect
@@ -81,7 +96,7 @@ namespace UnityEngine
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Sin(float f) => (float)System.Math.Sin(f);
         internal static float Sqrt(float f) => (float)System.Math.Sqrt(f);
-        internal static float Max(float a, float b) => a > b ? a : b;
+        public static float Max(float a, float b) => a > b ? a : b;
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
     }
 

@@ -20,6 +20,7 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
         public void SetTrigger(string name) => parameters[name] = true;
         public void Play(string stateName) => state = stateName;
     }

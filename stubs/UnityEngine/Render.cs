@@ -115,11 +115,6 @@ namespace UnityEngine
     }
 
     public class Canvas : Behaviour { }
-
-    public static class RectTransformUtility
-    {
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
-    }
 }
 
 /// <summary>Stand-in for the legacy pixel-perfect camera: its settings only.</summary>
