@@ -154,12 +154,12 @@ public class AudioSFXControl : MonoBehaviour
 
     private static void CreateSFXAudioObj()
     {
-        GameObject OtherPlayerGameObject = new GameObject("SFXAudioGameObject");
-        AudioSource AS = OtherPlayerGameObject.AddComponent<AudioSource>();
+        GameObject pASFXGO = new GameObject("SFXAudioGameObject");
+        pASFXGO.AddComponent<AudioSource>();
         // Created inactive; each source is activated when it is dequeued.
-        OtherPlayerGameObject.SetActive(false);
-        OtherPlayerGameObject.transform.SetParent(instance.transform);
-        QSFXAudioGameObject.Enqueue(OtherPlayerGameObject);
+        pASFXGO.SetActive(false);
+        pASFXGO.transform.SetParent(instance.transform);
+        QSFXAudioGameObject.Enqueue(pASFXGO);
 
     }
 }

@@ -188,7 +188,7 @@ public class ChickenGroupControl : MonoBehaviour
 
     IEnumerator SetRunningDelay()
     {
-        yield return new WaitForSeconds(3f);
+        yield return new WaitForSeconds(TriggerDelayTime);
         WaitToRun = false;
     }
 }

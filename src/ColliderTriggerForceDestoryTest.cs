@@ -95,15 +95,15 @@ public class ColliderTriggerForceDestoryTest : MonoBehaviour
     IEnumerator Delay(float time)
     {
         timerLock = true;
-        var jumo = Player.gameObject.GetComponent<MoreMountains.InfiniteRunnerEngine.Jumper>();
-        if (jumo != null)
+        var jumper = Player.gameObject.GetComponent<MoreMountains.InfiniteRunnerEngine.Jumper>();
+        if (jumper != null)
         {
             if (! MontaroManager.OnRush)
             {
                 // Outside rush, each hit costs one life and moves the jumper's initial x to the
                 // position for the remaining lives.
                 MontaroManager.MontarLive -= 1;
-                jumo.SetInitialPosition(new Vector2(MontaroManager.GetPostionXByLive(), Player.transform.position.y));
+                jumper.SetInitialPosition(new Vector2(MontaroManager.GetPostionXByLive(), Player.transform.position.y));
             }
             
         }

@@ -77,8 +77,7 @@ public class JKFlyControl : MonoBehaviour
         if (walking)
             this.GetComponent<MovingObject>().Speed = 8f;
         // Short wait so the run animation starts just after contact rather than on the same frame.
-        float _delay = 0.1f;
-        yield return new WaitForSeconds(_delay);
+        yield return new WaitForSeconds(0.1f);
         this.GetComponent<Animator>().SetBool("Run", true);
         CreateGetPantsuAnimation();
     }

@@ -64,8 +64,7 @@ public static class SettingData
     /// </summary>
     public static bool IsSkinUnlock(int skinIndex)
     {
-        bool result = bUnlockedSkin[skinIndex];
-        return result;
+        return bUnlockedSkin[skinIndex];
     }
 
     public static void SetSkinUnlock(int skinIndex)
