@@ -3,13 +3,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The ads (J14) and the Steam achievements (J15).</summary>
+/// <summary>The ads and the Steam achievements.</summary>
 public class AdsAndSteamTests : Play
 {
     static ADMgr Ads => SingletonComponent<ADMgr>.Instance;
 
     [Fact]
-    public void J14_TheConfiguredNetworksLoadABannerShowsAndARewardPays()
+    public void TheConfiguredNetworksLoadABannerShowsAndARewardPays()
     {
         Assert.False(Ads.HasCached((int)EADStyle.Banner));
         Do("wait 1.5");
@@ -36,7 +36,7 @@ public class AdsAndSteamTests : Play
     }
 
     [Fact]
-    public void J14_AShowWithNothingCachedWaitsForTheLoad()
+    public void AShowWithNothingCachedWaitsForTheLoad()
     {
         Do("wait 0.3");
         Assert.False(Ads.HasCached((int)EADStyle.RewardVideo));
@@ -49,7 +49,7 @@ public class AdsAndSteamTests : Play
     }
 
     [Fact]
-    public void J14_ForceCloseCachedChecksAndANetworkMadeByType()
+    public void ForceCloseCachedChecksAndANetworkMadeByType()
     {
         Do("wait 1.5");
         Assert.True(Ads.HasCached((int)EADStyle.FullScreenVideo));
@@ -71,7 +71,7 @@ public class AdsAndSteamTests : Play
     }
 
     [Fact]
-    public void J15_MilestonesReachTheAchievementsManagerWithSteamRunning()
+    public void MilestonesReachTheAchievementsManagerWithSteamRunning()
     {
         Do("press MainAction");
         Assert.True(Find("SteamAchievementsManger").activeInHierarchy);

@@ -3,7 +3,7 @@ using MoreMountains.InfiniteRunnerEngine;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The animals (J25) and the passers-by (J26) the runner meets.</summary>
+/// <summary>The animals and the passers-by the runner meets.</summary>
 public class AnimalTests : Play
 {
     GameObject runner;
@@ -21,7 +21,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J25_AHitChickenFliesOffAndItsGroupRunsAcrossAndBack()
+    public void AHitChickenFliesOffAndItsGroupRunsAcrossAndBack()
     {
         Transform chicken = House("HouseChicken", 0).transform.Find("Chicken");
         Until(() => MontaroManager.TriggerChickenGroup);
@@ -48,7 +48,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J25_AHitCrowComesBack()
+    public void AHitCrowComesBack()
     {
         Transform crow = House("HouseChicken", 2).transform.Find("Crow");
         JumpWhen(crow);
@@ -61,7 +61,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J25_ScaredBirdsSpreadFearAndTheWarnedAttackBirdParksAndClearsTheFlag()
+    public void ScaredBirdsSpreadFearAndTheWarnedAttackBirdParksAndClearsTheFlag()
     {
         GameObject house = House("HouseBirds", 0);
         GameObject unseen = House("HouseBirds", 20);
@@ -87,7 +87,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J25_BowlingBirdsFlyOffWhenTheRichCatPassesAndTheRoundComesBack()
+    public void BowlingBirdsFlyOffWhenTheRichCatPassesAndTheRoundComesBack()
     {
         Transform round = Find("BowlingRound").transform;
         Transform bird = round.GetChild(2);
@@ -102,7 +102,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J25_TheLightCatJumpsAndWearsItsHatOnlyWhenUnlocked()
+    public void TheLightCatJumpsAndWearsItsHatOnlyWhenUnlocked()
     {
         Transform cat = House("HouseBirds", 8).transform.Find("LightCat");
         Do("wait 0.1");
@@ -118,7 +118,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J25_TheCatsKickTheRunnerAndTheDogeStopsAtARandomFrame()
+    public void TheCatsKickTheRunnerAndTheDogeStopsAtARandomFrame()
     {
         House("ToshiCats", 0);
         Rigidbody2D body = runner.GetComponent<Rigidbody2D>();
@@ -141,7 +141,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J26_JumpingIntoAPasserByMakesHerFlyAndDropHerPantsu()
+    public void JumpingIntoAPasserByMakesHerFlyAndDropHerPantsu()
     {
         Transform jk = House("JK", 4, -2.3f).transform;
         JumpWhen(jk, 0.6f);
@@ -158,7 +158,7 @@ public class AnimalTests : Play
     }
 
     [Fact]
-    public void J26_RollingOrRushingMakesHerRunAndPassingMarksHerPassed()
+    public void RollingOrRushingMakesHerRunAndPassingMarksHerPassed()
     {
         Transform passed = House("JK", 0, -2.3f).transform;
         Until(() => passed.GetComponent<Animator>().GetBool("Pass"), 3);

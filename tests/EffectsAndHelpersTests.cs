@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>The run's effects (J28) and the helpers the scripts offer (J29).</summary>
+/// <summary>The run's effects and the helpers the scripts offer.</summary>
 public class EffectsAndHelpersTests : Play
 {
     class RenderProbe : MonoBehaviour
@@ -16,7 +16,7 @@ public class EffectsAndHelpersTests : Play
     }
 
     [Fact]
-    public void J28_DustBurstsOnLandingAndAtAnchors()
+    public void DustBurstsOnLandingAndAtAnchors()
     {
         GameObject runner = StartRun();
         Do("wait 0.5");
@@ -35,7 +35,7 @@ public class EffectsAndHelpersTests : Play
     }
 
     [Fact]
-    public void J28_ScreenShakePixelSnapAndProgressBar()
+    public void ScreenShakePixelSnapAndProgressBar()
     {
         GameObject runner = StartRun();
         Camera cam = Find<Camera>("Main Camera");
@@ -58,7 +58,7 @@ public class EffectsAndHelpersTests : Play
     }
 
     [Fact]
-    public void J28_TheBobMovesTheMissileFollowsAndTheWheelSpins()
+    public void TheBobMovesTheMissileFollowsAndTheWheelSpins()
     {
         GameObject runner = StartRun();
         float bob = Find("Bob").transform.position.y;
@@ -81,7 +81,7 @@ public class EffectsAndHelpersTests : Play
     }
 
     [Fact]
-    public void J29_HelpersTheScriptsOffer()
+    public void HelpersTheScriptsOffer()
     {
         var list = Enumerable.Range(0, 10).ToList();
         list.Shuffle();

@@ -5,13 +5,13 @@ using MoreMountains.Tools;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The level's phases (J23) and its holes and roofs (J24).</summary>
+/// <summary>The level's phases and its holes and roofs.</summary>
 public class LevelTests : Play
 {
     static bool Spawning(GameObject spawner) => spawner.GetComponent<DistanceSpawner>().Spawning;
 
     [Fact]
-    public void J23_GroundsDriveThePhasesRoundWithTheirSpawnersGroundsAndStations()
+    public void GroundsDriveThePhasesRoundWithTheirSpawnersGroundsAndStations()
     {
         LevelManager.Instance.KillCharacter(StartRun().GetComponent<Jumper>());
         SpawnerManager spawners = Find<SpawnerManager>("SpawnerManager");
@@ -39,7 +39,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void J23_HouseSetsAreQueuedByHouseCountAndHandedOutInTurn()
+    public void HouseSetsAreQueuedByHouseCountAndHandedOutInTurn()
     {
         StartRun();
         HouseCreateControl sets = Find<SpawnerManager>("SpawnerManager").ToshiHouseSpawner.GetComponent<HouseCreateControl>();
@@ -51,7 +51,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void J24_AHoleGivesWayUnderTheRunnerAndTheGroundComesBack()
+    public void AHoleGivesWayUnderTheRunnerAndTheGroundComesBack()
     {
         GameObject runner = StartRun();
         Do("wait 2");
@@ -76,7 +76,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void J24_TwoSecondsOnARoofSkipTheStation()
+    public void TwoSecondsOnARoofSkipTheStation()
     {
         GameObject runner = StartRun();
         for (int run = 0; run < 2; run++)

@@ -5,7 +5,7 @@ using MoreMountains.InfiniteRunnerEngine;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths the game rests on.</summary>
 public class RuleTests : Play
 {
     [Fact]

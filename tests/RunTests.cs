@@ -4,14 +4,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The run's jobs J16 to J22, and the runner's side of J8, from the start.</summary>
+/// <summary>The run, and the runner's skin and mask, played from the start.</summary>
 public class RunTests : Play
 {
     static float Points => MontaroManager.MMgameManager.Points;
     static Rigidbody2D Body(GameObject runner) => runner.GetComponent<Rigidbody2D>();
 
     [Fact]
-    public void J16_TheRunnerJumpsOnlyFromTheGroundAndPointsGrow()
+    public void TheRunnerJumpsOnlyFromTheGroundAndPointsGrow()
     {
         GameObject runner = StartRun();
         float points = Points;
@@ -29,7 +29,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J16_PauseStopsPointsAndMovingThingsUntilPressedAgain()
+    public void PauseStopsPointsAndMovingThingsUntilPressedAgain()
     {
         GameObject runner = StartRun();
         Do("press MainAction", "wait 0.1", "press Pause");
@@ -45,7 +45,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J16_LeftAndRightPushTheRunnerThatEasesBack()
+    public void LeftAndRightPushTheRunnerThatEasesBack()
     {
         GameObject runner = StartRun();
         Do("hold Left 1");
@@ -57,7 +57,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J16_GameOverAndLifeLostActionsFollowTheControlScheme()
+    public void GameOverAndLifeLostActionsFollowTheControlScheme()
     {
         StartRun();
         MontaroManager first = Find<MontaroManager>("Montaro Manger");
@@ -79,7 +79,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J17_CoinsAddPointsAndCoinsAndComeBackWithTheirGroup()
+    public void CoinsAddPointsAndCoinsAndComeBackWithTheirGroup()
     {
         StartRun();
         GameObject house = House("HouseCoins", 0);
@@ -99,7 +99,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J17_TheLuckyCatMagnetPullsCoinsOnlyWhileOn()
+    public void TheLuckyCatMagnetPullsCoinsOnlyWhileOn()
     {
         StartRun();
         GameObject house = House("ToshiRich", 0);
@@ -111,7 +111,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J18_ADeadlyHazardKillsTheRunnerWithAHop()
+    public void ADeadlyHazardKillsTheRunnerWithAHop()
     {
         GameObject runner = StartRun();
         House("ToshiHazard", 0);
@@ -126,7 +126,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J18_ARushOrARollIsSparedByTheCactus()
+    public void ARushOrARollIsSparedByTheCactus()
     {
         GameObject runner = StartRun();
         Find<MontaroManager>("Montaro Manger").GoRush();
@@ -145,7 +145,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J18_KillsPlayerOnTouchAndTheDeathZone()
+    public void KillsPlayerOnTouchAndTheDeathZone()
     {
         StartRun();
         Find<BoxCollider2D>("TheGround").enabled = false;
@@ -161,7 +161,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J19_OutsideARushACartKillsAndUnlocksTheLightCat()
+    public void OutsideARushACartKillsAndUnlocksTheLightCat()
     {
         GameObject runner = StartRun();
         GameObject house = House("HouseCart", 0);
@@ -172,7 +172,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J19_InARushACartIsKnockedAwayAndPutBack()
+    public void InARushACartIsKnockedAwayAndPutBack()
     {
         GameObject runner = StartRun();
         Find<MontaroManager>("Montaro Manger").GoRush();
@@ -191,7 +191,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J20_ObstaclesCostALifeAndTheLastMovesTheRunnerLeft()
+    public void ObstaclesCostALifeAndTheLastMovesTheRunnerLeft()
     {
         GameObject runner = StartRun();
         for (int life = 2; life >= 0; life--)
@@ -208,7 +208,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J21_LandingOnABouncerThrowsTheRunnerUpByItsFallSpeed()
+    public void LandingOnABouncerThrowsTheRunnerUpByItsFallSpeed()
     {
         GameObject runner = StartRun();
         Do("wait 2");
@@ -234,7 +234,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J22_ARushItemStartsARushThatEndsAfterItsGrounds()
+    public void ARushItemStartsARushThatEndsAfterItsGrounds()
     {
         GameObject runner = StartRun();
         Find<MontaroManager>("Montaro Manger").RushThroughHouseCount = 1;
@@ -253,7 +253,7 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void J8_TheRunnerWearsTheSelectedSkinAndTheMaskOnlyOnTheOriginal()
+    public void TheRunnerWearsTheSelectedSkinAndTheMaskOnlyOnTheOriginal()
     {
         SettingData.bMaskOn = true;
         GameObject runner = StartRun();

@@ -5,13 +5,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Starting a run from the title (J11) and ending it (J27).</summary>
+/// <summary>Starting a run from the title and ending it.</summary>
 public class StartAndEndTests : Play
 {
     static bool Over => Find("GameOverPlane") != null;
 
     [Fact]
-    public void J11_StartFadesIntoTheRunAndTheStartCountLasts()
+    public void StartFadesIntoTheRunAndTheStartCountLasts()
     {
         Do("press MainAction", "wait 1", "click StartButton");
         Assert.Equal("FadeOutToGamming", Find<Animation>("FadePanel").clip);
@@ -26,7 +26,7 @@ public class StartAndEndTests : Play
     }
 
     [Fact]
-    public void J11_FromTheFourthStartAFullScreenAdShowsHalfTheTime()
+    public void FromTheFourthStartAFullScreenAdShowsHalfTheTime()
     {
         StartRun();
         int[] shown = new int[9];
@@ -43,7 +43,7 @@ public class StartAndEndTests : Play
     }
 
     [Fact]
-    public void J11_BackFromTheGameOverPanelReachesTheTitle()
+    public void BackFromTheGameOverPanelReachesTheTitle()
     {
         StartRun();
         House("ToshiManhole", 0);
@@ -54,7 +54,7 @@ public class StartAndEndTests : Play
     }
 
     [Fact]
-    public void J27_LosingTheLastLifeEndsTheRunAndRestartPlaysAFreshOne()
+    public void LosingTheLastLifeEndsTheRunAndRestartPlaysAFreshOne()
     {
         StartRun();
         Do("wait 1");
@@ -82,7 +82,7 @@ public class StartAndEndTests : Play
     }
 
     [Fact]
-    public void J27_ACartEndsTheRunAndMainActionRestartsKeepingTheSave()
+    public void ACartEndsTheRunAndMainActionRestartsKeepingTheSave()
     {
         StartRun();
         MontaroManager.SaveObject.iDogeCoinCount = 6;

@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The title scene's jobs, J1 to J13, played with the host's commands.</summary>
+/// <summary>The title scene, played with the host's commands.</summary>
 public class TitleTests : Play
 {
     static string Coins(string canvas) => Find(canvas).GetComponentInChildrenNamed<Text>("DogeCoin").text;
 
     [Fact]
-    public void J1_MainActionFadesTheTitleIntoTheMainMenu()
+    public void MainActionFadesTheTitleIntoTheMainMenu()
     {
         MontaroManager.SaveObject.iDogeCoinCount = 42;
         Do("press MainAction");
@@ -24,7 +24,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J2_CostumeAndOptionsOpenWithTheirFade()
+    public void CostumeAndOptionsOpenWithTheirFade()
     {
         MontaroManager.SaveObject.iDogeCoinCount = 42;
         Do("press MainAction", "wait 1", "click CostumeButton");
@@ -40,7 +40,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J3_LanguageCyclesBothWaysAndTheLayoutFollows()
+    public void LanguageCyclesBothWaysAndTheLayoutFollows()
     {
         Do("press MainAction", "wait 1");
         Assert.Equal(SettingData.LanguageSelect.SimpleChinese, SettingData.languageSelect);
@@ -62,7 +62,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J4_VolumeSlidersSetTheSettingsLabelsAndSound()
+    public void VolumeSlidersSetTheSettingsLabelsAndSound()
     {
         Do("press MainAction", "wait 1", "click OptionsButton", "wait 1");
         Assert.Equal(5f, Find<Slider>("MusicSlider").value);
@@ -84,7 +84,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J5_SettingsAndProgressAreSavedAndFoundAgain()
+    public void SettingsAndProgressAreSavedAndFoundAgain()
     {
         Do("press MainAction", "wait 1", "click NextLanguage", "click OptionsButton", "wait 1", "slide MusicSlider 7", "slide SFXSlider 2");
         MontaroManager.SaveObject.iDogeCoinCount = 321;
@@ -105,7 +105,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J5_WithoutSteamTheFirstLaunchKeepsTheSavedLanguage()
+    public void WithoutSteamTheFirstLaunchKeepsTheSavedLanguage()
     {
         Restart(() => SteamManager.Initialized = false);
         Assert.Equal(SettingData.LanguageSelect.English, SettingData.languageSelect);
@@ -113,7 +113,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J6_TheSkinShopSellsForCoinsOnly()
+    public void TheSkinShopSellsForCoinsOnly()
     {
         MontaroManager.SaveObject.iDogeCoinCount = 150;
         Do("press MainAction", "wait 1", "click CostumeButton", "wait 1");
@@ -140,7 +140,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J7_SkinsHopAndALaunchedSkinShakesTheOthersOff()
+    public void SkinsHopAndALaunchedSkinShakesTheOthersOff()
     {
         Do("press MainAction", "wait 1", "click CostumeButton", "wait 1");
         Transform skin = Find("SkinOriginal").transform.GetChild(0);
@@ -169,7 +169,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J8_ClickingTheTitleMaskTogglesIt()
+    public void ClickingTheTitleMaskTogglesIt()
     {
         Do("click TitleMask");
         Assert.True(SettingData.bMaskOn);
@@ -180,7 +180,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J9_TheFishCanLaysTheWallCatDownToBeThrownIntoTheBin()
+    public void TheFishCanLaysTheWallCatDownToBeThrownIntoTheBin()
     {
         Do("click FishCan");
         Assert.Null(Find("FishCan"));
@@ -201,7 +201,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J9_TitleToysAnswerThePointer()
+    public void TitleToysAnswerThePointer()
     {
         Do("click DogeHole");
         Assert.InRange(Find<Animator>("DogeHole").GetInteger("Skin"), 1, 3);
@@ -227,7 +227,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J12_MusicPicksAnotherSongFadesInAndCanFadeOut()
+    public void MusicPicksAnotherSongFadesInAndCanFadeOut()
     {
         int first = AudioBGMControl.currentBGM;
         Do("wait 0.2");
@@ -243,7 +243,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J13_SoundEffectsFromThePool()
+    public void SoundEffectsFromThePool()
     {
         Do("press MainAction", "wait 1");
         Engine.Sounds.Clear();
@@ -265,7 +265,7 @@ public class TitleTests : Play
     }
 
     [Fact]
-    public void J10_ExitQuits()
+    public void ExitQuits()
     {
         Do("press MainAction", "wait 1", "click ExitButton");
         Assert.True(Engine.QuitRequested);
